@@ -1,0 +1,4 @@
+public class ShopItem
+{
+	public enum Type { Shoe, Racquet, Outfit }
+}
