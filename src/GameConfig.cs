@@ -1207,6 +1207,7 @@ public class GameConfig : MonoBehaviour {
 
 		string jsonString = JsonUtility.ToJson(pData);
 		PlayerPrefs.SetString(PROFILEDATA_TAG, jsonString);
+		PlayerPrefs.SetInt(PROFILEDATA_HAS_SUBMITTED_TAG, 0);
 
 		System.Text.UTF8Encoding encoding = new System.Text.UTF8Encoding();
 		Dictionary<string, string> postHeader = new Dictionary<string, string>();

@@ -13,11 +13,12 @@ static class Scene
 {
 	static GameObject s_scene;
 
-	// A first start, on a new data folder, with the game's services at a free loopback port where nothing listens.
-	public static GameConfig StartFresh()
+	// A first start, on a new data folder, with the game's services at the address given, else at a free
+	// loopback port where nothing listens.
+	public static GameConfig StartFresh(string a_strServicesUrl = null)
 	{
 		Environment.SetEnvironmentVariable("GAME_DATA_PATH", Directory.CreateTempSubdirectory("game-config-test").FullName);
-		Environment.SetEnvironmentVariable("GAME_SERVICES_URL", "http://127.0.0.1:" + FreePort() + "/");
+		Environment.SetEnvironmentVariable("GAME_SERVICES_URL", a_strServicesUrl ?? FreeAddress());
 		return Restart();
 	}
 
@@ -42,12 +43,20 @@ static class Scene
 		return log;
 	}
 
-	public static int FreePort()
+	// A loopback address where nothing listens yet.
+	public static string FreeAddress()
 	{
 		TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
 		listener.Start();
 		int port = ((IPEndPoint)listener.LocalEndpoint).Port;
 		listener.Stop();
-		return port;
+		return "http://127.0.0.1:" + port + "/";
+	}
+
+	public static GameServices StartServices(string a_strAddress)
+	{
+		GameServices services = new GameServices(a_strAddress, Path.Combine(AppContext.BaseDirectory, "links.json"));
+		services.Start();
+		return services;
 	}
 }
