@@ -592,7 +592,6 @@ public class GameConfig : MonoBehaviour {
 		
 		formatter.Serialize(fileStream, loginData);
 		fileStream.Close ();
-		_isDirty = false;
 	}
 	
 	LoginData LocalCopyOfLoginData;

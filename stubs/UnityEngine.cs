@@ -7,6 +7,7 @@ using System.IO;
 using System.Net.Http;
 using System.Reflection;
 using System.Runtime.InteropServices;
+using System.Runtime.ExceptionServices;
 using System.Text.Json;
 using System.Threading.Tasks;
 
@@ -65,7 +66,7 @@ namespace UnityEngine
 		{
 			MethodInfo method = a_component.GetType().GetMethod(a_strMethodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, Type.EmptyTypes);
 			try { method?.Invoke(a_component, null); }
-			catch (TargetInvocationException exception) { throw exception.InnerException; }
+			catch (TargetInvocationException exception) { ExceptionDispatchInfo.Capture(exception.InnerException).Throw(); }
 		}
 	}
 
