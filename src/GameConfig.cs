@@ -602,7 +602,16 @@ public class GameConfig : MonoBehaviour {
 			BinaryFormatter formatter = new BinaryFormatter();
 			FileStream fileStream = File.Open(Application.persistentDataPath + LoginConfigFilePath, FileMode.Open);
 			
-			LocalCopyOfLoginData = (LoginData)formatter.Deserialize(fileStream);
+			try
+			{
+				LocalCopyOfLoginData = (LoginData)formatter.Deserialize(fileStream);
+			}
+			catch(Exception e)
+			{
+				Debug.Log("LoginConfigFile can't be read. Keeping the defaults : " + e.Message);
+				fileStream.Close();
+				return;
+			}
 			
 			fileStream.Close();
 			
@@ -918,7 +927,16 @@ public class GameConfig : MonoBehaviour {
 			BinaryFormatter formatter = new BinaryFormatter();
 			FileStream fileStream = File.Open(Application.persistentDataPath + GameConfigFilePath, FileMode.Open);
 			
-			LocalCopyOfConfigData = (GameConfigSaveFile)formatter.Deserialize(fileStream);
+			try
+			{
+				LocalCopyOfConfigData = (GameConfigSaveFile)formatter.Deserialize(fileStream);
+			}
+			catch(Exception e)
+			{
+				Debug.Log("GameConfigSaveFile can't be read. Keeping the defaults : " + e.Message);
+				fileStream.Close();
+				return;
+			}
 			
 			fileStream.Close();
 			
@@ -967,7 +985,16 @@ public class GameConfig : MonoBehaviour {
 			BinaryFormatter formatter = new BinaryFormatter();
 			FileStream fileStream = File.Open(Application.persistentDataPath + UnsyncedDataFilePath, FileMode.Open);
 			
-			LocalCopyOfUnsycnedData = (UnsyncedDataClass)formatter.Deserialize(fileStream);
+			try
+			{
+				LocalCopyOfUnsycnedData = (UnsyncedDataClass)formatter.Deserialize(fileStream);
+			}
+			catch(Exception e)
+			{
+				Debug.Log("UnsyncedDataFile can't be read. Keeping the defaults : " + e.Message);
+				fileStream.Close();
+				return;
+			}
 			
 			fileStream.Close();
 			

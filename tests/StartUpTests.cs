@@ -28,4 +28,24 @@ public class StartUpTests
 		Assert.False(second);
 		Assert.Same(config, GameConfig.Instance);
 	}
+
+	[Fact]
+	public void DamagedSaveFilesAreClosedAndTheStartGoesOnWithTheDefaults()
+	{
+		Scene.StartFresh();
+		foreach (string file in new[] { GameConfig.GameConfigFilePath, GameConfig.LoginConfigFilePath, GameConfig.UnsyncedDataFilePath })
+		{
+			File.WriteAllText(Application.persistentDataPath + file, "damaged");
+		}
+		StringWriter log = Scene.CaptureLog();
+		GameConfig config = Scene.Restart();
+		Assert.Contains("General_DeviceData", log.ToString());
+		Assert.Equal(3, config.CurrentHealthCounter);
+
+		config.IncreaseCurrentCoins(10);
+		config.OnPlayFabLoginSuccess(LoginMethod.Google, "ann@mail.example", "ann");
+		config = Scene.Restart();
+		Assert.Equal(10, config.CurrentCoins);
+		Assert.Equal("ann", config.UserName);
+	}
 }
