@@ -1175,6 +1175,8 @@ public class GameConfig : MonoBehaviour {
 			_iServerData = new ServerData();
 			_iServerData.urlList = new string[]{"https://www.youtube.com/watch?v=DH2gYB2GdD4"};
 			_iServerData.NotificationList = new NotificationData[]{};
+			_iServerData.FacebookList = _iServerData.TwitterList = _iServerData.GooglePlusList = new string[]{string.Empty};
+			_iServerData.StoreList = new string[]{string.Empty, string.Empty};
 		}
 		else
 		{

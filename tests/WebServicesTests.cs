@@ -37,6 +37,7 @@ public class WebServicesTests
 
 		Assert.StartsWith("https://www.youtube.com/", config.YoutubeUrl);
 		Assert.Empty(config.NotificationList);
+		Assert.Equal("", config.FacebookUrl + config.TwitterUrl + config.GooglePlusUrl + config.StoreLink);
 	}
 
 	[Fact]
