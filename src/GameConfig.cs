@@ -1228,7 +1228,7 @@ public class GameConfig : MonoBehaviour {
 
 	private IEnumerator PostProfileData(ProfileData pData) 
 	{
-		string postScoreURL = "http://uat.profile-service.example/IntegrationService/IntegrationService.svc/updateInfoDetails";
+		string postScoreURL = "https://uat.profile-service.example/IntegrationService/IntegrationService.svc/updateInfoDetails";
 
 		pData.profileData.Platform = "Android";
 		pData.profileData.Device = SystemInfo.deviceModel;
