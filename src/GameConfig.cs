@@ -730,6 +730,7 @@ public class GameConfig : MonoBehaviour {
 		if(_instance != this)
 		{
 			Destroy(gameObject);
+			return;
 		}
 		DontDestroyOnLoad(gameObject);
 		
