@@ -1163,8 +1163,8 @@ public class GameConfig : MonoBehaviour {
 			Debug.Log("request success");
 			Debug.Log("returned data" + responseText);
 
-			PlayerPrefs.SetString(SERVER_TAG, responseText);
 			_iServerData = JsonUtility.FromJson<ServerData>(responseText);
+			PlayerPrefs.SetString(SERVER_TAG, responseText);
 		}
 	}
 

@@ -77,10 +77,12 @@ namespace UnityEngine
 
 	public class MonoBehaviour : Component
 	{
-		// Runs the coroutine through; what it waits for (a WWW) is already done.
+		// Runs the coroutine through; what it waits for (a WWW) is already done. As in the engine, an
+		// exception ends the coroutine and is logged, and does not reach the caller.
 		public void StartCoroutine(IEnumerator a_routine)
 		{
-			while (a_routine.MoveNext()) { }
+			try { while (a_routine.MoveNext()) { } }
+			catch (Exception e) { Debug.Log(e); }
 		}
 	}
 

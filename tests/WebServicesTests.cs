@@ -1,3 +1,4 @@
+using System.IO;
 using System.Text.Json;
 using UnityEngine;
 using UnityEngine.UI;
@@ -28,6 +29,14 @@ public class WebServicesTests
 		config = Scene.Restart();
 		Assert.True(config.NotificationList[0].IsRead);
 		Assert.Equal("https://links.example/video/1", config.YoutubeUrl);
+
+		string signInPage = Path.GetTempFileName();
+		File.WriteAllText(signInPage, "<html>Sign in to this Wi-Fi</html>");
+		services = new GameServices(address, signInPage);
+		services.Start();
+		Scene.Restart();
+		services.Stop();
+		Assert.Equal("https://links.example/video/1", Scene.Restart().YoutubeUrl);
 	}
 
 	[Fact]
