@@ -53,9 +53,10 @@ static class Scene
 		return "http://127.0.0.1:" + port + "/";
 	}
 
-	public static GameServices StartServices(string a_strAddress)
+	// The game's services, answering the links in the file given, else in links.json.
+	public static GameServices StartServices(string a_strAddress, string a_strLinksFile = null)
 	{
-		GameServices services = new GameServices(a_strAddress, Path.Combine(AppContext.BaseDirectory, "links.json"));
+		GameServices services = new GameServices(a_strAddress, a_strLinksFile ?? Path.Combine(AppContext.BaseDirectory, "links.json"));
 		services.Start();
 		return services;
 	}

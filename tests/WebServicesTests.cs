@@ -32,8 +32,7 @@ public class WebServicesTests
 
 		string signInPage = Path.GetTempFileName();
 		File.WriteAllText(signInPage, "<html>Sign in to this Wi-Fi</html>");
-		services = new GameServices(address, signInPage);
-		services.Start();
+		services = Scene.StartServices(address, signInPage);
 		Scene.Restart();
 		services.Stop();
 		Assert.Equal("https://links.example/video/1", Scene.Restart().YoutubeUrl);
