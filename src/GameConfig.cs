@@ -144,13 +144,13 @@ public class GameConfig : MonoBehaviour {
 	
 	public Attributes GetAICareerAttributesForCurrentTournament()
 	{
-		float proPoints = UnityEngine.Random.Range (GetMinimumValueForCurrentTournamentID(), GetMaximumValueForCurrentTournamentID());
-		float champPoints = UnityEngine.Random.Range (GetMinimumValueForCurrentTournamentID(), GetMaximumValueForCurrentTournamentID());
-		float novicePoints = UnityEngine.Random.Range (GetMinimumValueForCurrentTournamentID(), GetMaximumValueForCurrentTournamentID());
+		float agilityStep = UnityEngine.Random.Range (GetMinimumValueForCurrentTournamentID(), GetMaximumValueForCurrentTournamentID());
+		float accuracyStep = UnityEngine.Random.Range (GetMinimumValueForCurrentTournamentID(), GetMaximumValueForCurrentTournamentID());
+		float powerStep = UnityEngine.Random.Range (GetMinimumValueForCurrentTournamentID(), GetMaximumValueForCurrentTournamentID());
 		
-		float accuracy = Instance.TotalPlayerAttributes.Accuracy + 10.0f +  champPoints;
-		float agility = Instance.TotalPlayerAttributes.Agility + 10.0f + proPoints;
-		float power = Instance.TotalPlayerAttributes.Power + 10.0f + novicePoints;
+		float accuracy = Instance.TotalPlayerAttributes.Accuracy + 10.0f +  accuracyStep;
+		float agility = Instance.TotalPlayerAttributes.Agility + 10.0f + agilityStep;
+		float power = Instance.TotalPlayerAttributes.Power + 10.0f + powerStep;
 		accuracy = accuracy > 90 ? 90 : accuracy;
 		agility = agility > 90 ? 90 : agility;
 		power = power > 90 ? 90 : power;
@@ -415,24 +415,24 @@ public class GameConfig : MonoBehaviour {
 	
 	public void AddStats(GameplayStats stats)
 	{
-		GameplayStats media = _playerGameplayStats;
-		Debug.Log("Adding Stats :: Old Stats : " + media);
-		media.iProtectionCount += stats.iProtectionCount;
-		media.iSmashCount += stats.iSmashCount;
-		media.iBackhandCount += stats.iBackhandCount;
-		media.iForehandCount += stats.iForehandCount;
-		media.iLoftCount += stats.iLoftCount;
-		media.iNetCount += stats.iNetCount;
-		media.iOutCount += stats.iOutCount;
-		media.iVeryEarlyCount += stats.iVeryEarlyCount;
-		media.iEarlyCount += stats.iEarlyCount;
-		media.iGoodCount += stats.iGoodCount;
-		media.iLateCount += stats.iLateCount;
-		media.iVeryLateCount += stats.iVeryLateCount;
-		media.iMissCount += stats.iMissCount;
-		media.iHealthCount += stats.iHealthCount;
-		Debug.Log("Adding Stats :: New Stats : " + media);
-		PlayerGameplayStats = media;
+		GameplayStats playerStats = _playerGameplayStats;
+		Debug.Log("Adding Stats :: Old Stats : " + playerStats);
+		playerStats.iProtectionCount += stats.iProtectionCount;
+		playerStats.iSmashCount += stats.iSmashCount;
+		playerStats.iBackhandCount += stats.iBackhandCount;
+		playerStats.iForehandCount += stats.iForehandCount;
+		playerStats.iLoftCount += stats.iLoftCount;
+		playerStats.iNetCount += stats.iNetCount;
+		playerStats.iOutCount += stats.iOutCount;
+		playerStats.iVeryEarlyCount += stats.iVeryEarlyCount;
+		playerStats.iEarlyCount += stats.iEarlyCount;
+		playerStats.iGoodCount += stats.iGoodCount;
+		playerStats.iLateCount += stats.iLateCount;
+		playerStats.iVeryLateCount += stats.iVeryLateCount;
+		playerStats.iMissCount += stats.iMissCount;
+		playerStats.iHealthCount += stats.iHealthCount;
+		Debug.Log("Adding Stats :: New Stats : " + playerStats);
+		PlayerGameplayStats = playerStats;
 		_isDirty = true;
 	}
 	
@@ -670,7 +670,7 @@ public class GameConfig : MonoBehaviour {
 	public static GameConfig Instance { get { return _instance;} }
 	
 	GameConfigSaveFile LocalCopyOfConfigData;
-	UnsyncedDataClass LocalCopyOfUnsycnedData;
+	UnsyncedDataClass LocalCopyOfUnsyncedData;
 
 	bool m_bNextPressed;
 	public bool NextPressed { get { return m_bNextPressed; } set { m_bNextPressed = value; } }
@@ -988,7 +988,7 @@ public class GameConfig : MonoBehaviour {
 			
 			try
 			{
-				LocalCopyOfUnsycnedData = (UnsyncedDataClass)formatter.Deserialize(fileStream);
+				LocalCopyOfUnsyncedData = (UnsyncedDataClass)formatter.Deserialize(fileStream);
 			}
 			catch(Exception e)
 			{
@@ -1000,8 +1000,8 @@ public class GameConfig : MonoBehaviour {
 			fileStream.Close();
 			
 
-			_iServerXP = LocalCopyOfUnsycnedData.ServerXP;
-			_unsyncedData = LocalCopyOfUnsycnedData.UnsyncedData;
+			_iServerXP = LocalCopyOfUnsyncedData.ServerXP;
+			_unsyncedData = LocalCopyOfUnsyncedData.UnsyncedData;
 		}
 		else
 		{
@@ -1066,61 +1066,61 @@ public class GameConfig : MonoBehaviour {
 	public string YoutubeUrl
 	{
 		get{
-			if(mYoutubeUrlNum >= _iServerData.urlList.Length)
+			if(mYoutubeUrlNum >= _serverData.urlList.Length)
 			{
 				mYoutubeUrlNum = 0;
 			}
-			return _iServerData.urlList[mYoutubeUrlNum++];
+			return _serverData.urlList[mYoutubeUrlNum++];
 		}
 	}
 
 	public string FacebookUrl
 	{
 		get{
-			if(mFacebookUrlNum >= _iServerData.FacebookList.Length)
+			if(mFacebookUrlNum >= _serverData.FacebookList.Length)
 			{
 				mFacebookUrlNum = 0;
 			}
-			return _iServerData.FacebookList[mFacebookUrlNum++];
+			return _serverData.FacebookList[mFacebookUrlNum++];
 		}
 	}
 
 	public string TwitterUrl
 	{
 		get{
-			if(mTwitterUrlNum >= _iServerData.TwitterList.Length)
+			if(mTwitterUrlNum >= _serverData.TwitterList.Length)
 			{
 				mTwitterUrlNum = 0;
 			}
-			return _iServerData.TwitterList[mTwitterUrlNum++];
+			return _serverData.TwitterList[mTwitterUrlNum++];
 		}
 	}
 
 	public string GooglePlusUrl
 	{
 		get{
-			if(mGooglePlusUrlNum >= _iServerData.GooglePlusList.Length)
+			if(mGooglePlusUrlNum >= _serverData.GooglePlusList.Length)
 			{
 				mGooglePlusUrlNum = 0;
 			}
-			return _iServerData.GooglePlusList[mGooglePlusUrlNum++];
+			return _serverData.GooglePlusList[mGooglePlusUrlNum++];
 		}
 	}
 
 	public NotificationData[] NotificationList
 	{
 		get{
-			return _iServerData.NotificationList;
+			return _serverData.NotificationList;
 		}
 		set{
-			_iServerData.NotificationList = value;
+			_serverData.NotificationList = value;
 		}
 	}
 
 	public string StoreLink
 	{
 		get{
-			return _iServerData.StoreList[1];
+			return _serverData.StoreList[1];
 		}
 	}
 
@@ -1147,7 +1147,7 @@ public class GameConfig : MonoBehaviour {
 
 		public ServerData (){}
 	}
-	ServerData _iServerData;
+	ServerData _serverData;
 
 	public IEnumerator LoadLinksFromServer()
 	{
@@ -1163,7 +1163,7 @@ public class GameConfig : MonoBehaviour {
 			Debug.Log("request success");
 			Debug.Log("returned data" + responseText);
 
-			_iServerData = JsonUtility.FromJson<ServerData>(responseText);
+			_serverData = JsonUtility.FromJson<ServerData>(responseText);
 			PlayerPrefs.SetString(SERVER_TAG, responseText);
 		}
 	}
@@ -1173,21 +1173,21 @@ public class GameConfig : MonoBehaviour {
 		string responseText = PlayerPrefs.GetString(SERVER_TAG);
 		if(responseText == null || responseText.Equals(string.Empty))
 		{
-			_iServerData = new ServerData();
-			_iServerData.urlList = new string[]{"https://www.youtube.com/watch?v=DH2gYB2GdD4"};
-			_iServerData.NotificationList = new NotificationData[]{};
-			_iServerData.FacebookList = _iServerData.TwitterList = _iServerData.GooglePlusList = new string[]{string.Empty};
-			_iServerData.StoreList = new string[]{string.Empty, string.Empty};
+			_serverData = new ServerData();
+			_serverData.urlList = new string[]{"https://www.youtube.com/watch?v=DH2gYB2GdD4"};
+			_serverData.NotificationList = new NotificationData[]{};
+			_serverData.FacebookList = _serverData.TwitterList = _serverData.GooglePlusList = new string[]{string.Empty};
+			_serverData.StoreList = new string[]{string.Empty, string.Empty};
 		}
 		else
 		{
-			_iServerData = JsonUtility.FromJson<ServerData>(responseText);
+			_serverData = JsonUtility.FromJson<ServerData>(responseText);
 		}
 	}
 
 	public void SaveServerData()
 	{
-		string jsonText = JsonUtility.ToJson(_iServerData);
+		string jsonText = JsonUtility.ToJson(_serverData);
 		PlayerPrefs.SetString(SERVER_TAG, jsonText);
 	}
 
@@ -1229,7 +1229,7 @@ public class GameConfig : MonoBehaviour {
 
 	private IEnumerator PostProfileData(ProfileData pData) 
 	{
-		string postScoreURL = "https://uat.profile-service.example/IntegrationService/IntegrationService.svc/updateInfoDetails";
+		string postProfileURL = "https://uat.profile-service.example/IntegrationService/IntegrationService.svc/updateInfoDetails";
 
 		pData.profileData.Platform = "Android";
 		pData.profileData.Device = SystemInfo.deviceModel;
@@ -1241,7 +1241,7 @@ public class GameConfig : MonoBehaviour {
 		System.Text.UTF8Encoding encoding = new System.Text.UTF8Encoding();
 		Dictionary<string, string> postHeader = new Dictionary<string, string>();
 		postHeader.Add("Content-Type", "application/json");
-		WWW request = new WWW(postScoreURL, encoding.GetBytes(jsonString), postHeader);
+		WWW request = new WWW(postProfileURL, encoding.GetBytes(jsonString), postHeader);
 		Debug.Log("GameConfig :: PostProfileData :: Sending data");
 		yield return request; 
 
