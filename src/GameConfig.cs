@@ -162,12 +162,12 @@ public class GameConfig : MonoBehaviour {
 
 	float GetMinimumValueForCurrentTournamentID()
 	{
-		return (float)CAREER_OPPONENT_MINIMUM_STEP_VALUES[CurrentTournamentID];
+		return CAREER_OPPONENT_MINIMUM_STEP_VALUES[CurrentTournamentID];
 	}
 
 	float GetMaximumValueForCurrentTournamentID()
 	{
-		return (float)CAREER_OPPONENT_MAXIMUM_STEP_VALUES[CurrentTournamentID];
+		return CAREER_OPPONENT_MAXIMUM_STEP_VALUES[CurrentTournamentID];
 	}
 
 	public GameDifficulty CurrentGameDifficulty { get { return _currentGameDifficulty; } 
@@ -202,9 +202,7 @@ public class GameConfig : MonoBehaviour {
 		float agility = PrimaryPlayerAttributes.Agility + m_lstTournamentIncreaseValues[tournamentId].Agility;
 		float power = PrimaryPlayerAttributes.Power + m_lstTournamentIncreaseValues[tournamentId].Power;
 
-		Attributes newPrimaryPlayerAttributes = new Attributes(accuracy, agility, power);
-
-		PrimaryPlayerAttributes = newPrimaryPlayerAttributes;
+		PrimaryPlayerAttributes = new Attributes(accuracy, agility, power);
 		_isDirty = true;
 
 		RequestToSaveFile();
